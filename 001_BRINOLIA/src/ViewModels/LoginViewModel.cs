@@ -7,9 +7,6 @@ using System;
 using System.Linq;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using BRINOLIA.Models.ChangePasswords;
-using BRINOLIA.Models.SendPasswordReset;
-using BRINOLIA.Models.ValidationPasswordResets;
 
 namespace BRINOLIA.ViewModels
 {

@@ -1,4 +1,3 @@
-using BRINOLIA.Models.ChangePasswords;
 using Rg.Plugins.Popup.Services;
 using System;
 using Xamarin.Forms;

@@ -10,7 +10,6 @@ using System.Linq;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using BRINOLIA.Models.ValidationPasswordResets;
 
 namespace BRINOLIA.ViewModels
 {

@@ -1,8 +1,6 @@
 using BRINOLIA.DataHelpers;
 using BRINOLIA.Helpers;
 using BRINOLIA.Models;
-using BRINOLIA.Models.ChangePasswords;
-using BRINOLIA.Models.ValidationPasswordResets;
 using BRINOLIA.Views;
 using Rg.Plugins.Popup.Services;
 using System;

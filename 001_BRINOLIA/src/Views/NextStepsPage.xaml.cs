@@ -2,7 +2,6 @@ using System;
 using Xamarin.Forms;
 
 using Xamarin.Forms.Xaml;
-using Rg.Plugins.Popup.Extensions;
 using BRINOLIA.Services;
 using Xamarin.Essentials;
 

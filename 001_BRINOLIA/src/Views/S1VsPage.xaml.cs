@@ -1,6 +1,5 @@
 using BRINOLIA.Models;
 using BRINOLIA.ViewModels;
-using BRINOLIA.Views.Popups;
 using Newtonsoft.Json;
 using Rg.Plugins.Popup.Services;
 using System;

@@ -1,5 +1,4 @@
 using BRINOLIA.Models;
-using BRINOLIA.Models.Data;
 using BRINOLIA.ViewModels;
 using System;
 using Xamarin.Forms;

@@ -1,0 +1,9 @@
+using System;
+
+namespace BRINOLIA.Models
+{
+    public class GetTournamentInfo
+    {
+        public Guid Id { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRINOLIA.Models.HttpRequest
+{
+    public class CheckoutData
+    {
+        public string Url { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace BRINOLIA.Models.HttpRequest
+{
+    public class LoginResponse
+    {
+    }
+}

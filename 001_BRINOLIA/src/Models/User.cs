@@ -1,0 +1,6 @@
+namespace BRINOLIA.Models
+{
+    public class User
+    {
+    }
+}
