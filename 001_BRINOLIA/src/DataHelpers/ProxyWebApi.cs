@@ -14,7 +14,8 @@ namespace BRINOLIA.DataHelpers
     public class ProxyWebApi
     {
         private HttpClient client;
-        public string urlBase = "https://webapi.example/WebApiGP/api/";//prod
+        // BRINOLIA_API_URL points the app at another server (the stand-in on this machine).
+        public string urlBase = Environment.GetEnvironmentVariable("BRINOLIA_API_URL") ?? "https://webapi.example/WebApiGP/api/";//prod
 
         public ProxyWebApi()
         {
