@@ -139,7 +139,7 @@ namespace BRINOLIA.ViewModels
             await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(loadingPage);
 
             DataHelpers.ProxyWebApi webApi = new DataHelpers.ProxyWebApi();
-            var result = await webApi.GetHistoryPoints(new Guid("7DFCB84E-1C0D-4FA1-BB1B-8412C17E2912"), genreId, categoryId);
+            var result = await webApi.GetHistoryPoints(new Guid(Preferences.Get("UserId", string.Empty)), genreId, categoryId);
 
             if (result.Success)
             {
