@@ -20,11 +20,6 @@ namespace Rg.Plugins.Popup.Services
             get { lock (_stack) return _stack.ToArray(); }
         }
 
-        /// <summary>
-        /// Raised after every push or removal, for the host that draws the popups.
-        /// </summary>
-        public event EventHandler Changed;
-
         public Task PushAsync(PopupPage page, bool animate = true)
         {
             lock (_stack)
@@ -33,7 +28,6 @@ namespace Rg.Plugins.Popup.Services
                     throw new InvalidOperationException("The page has been pushed already. Pop or remove the page before to push it again");
                 _stack.Add(page);
             }
-            Changed?.Invoke(this, EventArgs.Empty);
             return Task.CompletedTask;
         }
 
@@ -45,7 +39,6 @@ namespace Rg.Plugins.Popup.Services
                     throw new IndexOutOfRangeException("No Page in PopupStack");
                 _stack.RemoveAt(_stack.Count - 1);
             }
-            Changed?.Invoke(this, EventArgs.Empty);
             return Task.CompletedTask;
         }
 
@@ -56,7 +49,6 @@ namespace Rg.Plugins.Popup.Services
                 if (!_stack.Remove(page))
                     throw new InvalidOperationException("The page has not been pushed yet or has been removed already");
             }
-            Changed?.Invoke(this, EventArgs.Empty);
             return Task.CompletedTask;
         }
     }
