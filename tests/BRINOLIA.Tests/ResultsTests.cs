@@ -28,11 +28,16 @@ namespace BRINOLIA.Tests
                 Assert.Contains(text, texts);
         }
 
-        void OpenStage(int stage, string button)
+        static void StartLoggedIn()
         {
             Start();
             LogIn("jugador1", "clave1");
             WaitPage<MenuPhase1Page>();
+        }
+
+        void OpenStage(int stage, string button)
+        {
+            StartLoggedIn();
             Flyout(Stages[stage - 1][0]);
             WaitFor(() => Phone.CurrentPage.BindingContext is MainPhaseMenuViewModel, "the stage menu");
             Tap(Phone.CurrentPage, button);
@@ -55,9 +60,7 @@ namespace BRINOLIA.Tests
         [Fact]
         public void EveryStageMenuCarriesItsStageToGroupsMatchesAndRanking()
         {
-            Start();
-            LogIn("jugador1", "clave1");
-            WaitPage<MenuPhase1Page>();
+            StartLoggedIn();
             var pages = new Dictionary<string, Type>
             {
                 ["Resultados de Grupos"] = typeof(S1GroupsPage),
@@ -180,9 +183,7 @@ namespace BRINOLIA.Tests
         [Fact]
         public void MyPointsGroupByGenreAndOpenTheUsersHistory()
         {
-            Start();
-            LogIn("jugador1", "clave1");
-            WaitPage<MenuPhase1Page>();
+            StartLoggedIn();
             Flyout("Ranking de Usuario");
             var page = WaitPage<S1UserInfoPage>();
             var model = (UserInfoViewModel)page.BindingContext;
@@ -202,9 +203,7 @@ namespace BRINOLIA.Tests
         [Fact]
         public void NextStagesShowTheCalendar()
         {
-            Start();
-            LogIn("jugador1", "clave1");
-            WaitPage<MenuPhase1Page>();
+            StartLoggedIn();
             Flyout("Proximas Etapas Circuito M3");
 
             var calendar = All<Image>(WaitPage<NextStepsPage>()).Single();
