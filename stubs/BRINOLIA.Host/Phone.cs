@@ -3,10 +3,12 @@
 // marking shown pages platform-enabled), delivers the app's alerts to whoever drives it, hands on
 // opened addresses, and registers the push-notification service that a phone hands in.
 using System;
+using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using BRINOLIA.Services;
 using Rg.Plugins.Popup.Pages;
@@ -174,8 +176,8 @@ namespace BRINOLIA.Host
         }
 
         /// <summary>
-        /// What the screen shows: the page's title and the texts of its labels, entries and
-        /// buttons, then each popup on top.
+        /// What the screen shows: the page's title and the texts of its labels, entries, buttons,
+        /// radio buttons, images and lists, then each popup on top.
         /// </summary>
         public static string Screen()
         {
@@ -194,15 +196,15 @@ namespace BRINOLIA.Host
             return string.Join(Environment.NewLine, lines);
         }
 
-        static IEnumerable<string> Texts(Element page)
+        static IEnumerable<string> Texts(Element root, bool template = false)
         {
             var entries = 0;
-            foreach (var element in Descendants(page))
+            foreach (var element in Descendants(root))
             {
                 switch (element)
                 {
                     case Label label when !string.IsNullOrEmpty(label.Text):
-                        yield return "  " + label.Text;
+                        yield return "  " + label.Text + (template ? Background(label) : "");
                         break;
                     case Entry entry:
                         yield return $"  [entry {entries++}] {entry.Placeholder} {(entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text)}";
@@ -210,8 +212,123 @@ namespace BRINOLIA.Host
                     case Button button:
                         yield return $"  [button{(button.IsEnabled ? "" : ", disabled")}] {button.Text}";
                         break;
+                    case RadioButton radio:
+                        yield return $"  [radio{(radio.IsChecked ? ", checked" : "")}] {radio.Content}";
+                        break;
+                    case Image image when image.Source is FileImageSource file:
+                        yield return $"  [image] {file.File}";
+                        break;
+                    case Image image when image.Source is UriImageSource uri:
+                        yield return $"  [image] {uri.Uri}";
+                        break;
+                    case ItemsView _:
+                    case ListView _:
+                        foreach (var line in ListTexts(element))
+                            yield return line;
+                        break;
                 }
             }
+        }
+
+        /// <summary>
+        /// A list as a renderer shows it: its header, then each item (and each group's header) made
+        /// from its template with the item as BindingContext, selectable items numbered; the empty
+        /// view's text when it has no items.
+        /// </summary>
+        static IEnumerable<string> ListTexts(Element list)
+        {
+            var header = list is ListView listView ? listView.Header : (list as StructuredItemsView)?.Header;
+            if (header is View headerView)
+            {
+                foreach (var line in Texts(headerView))
+                    yield return line;
+            }
+            var selectable = IsSelectable(list);
+            var number = 0;
+            foreach (var (item, isGroup) in Rows(list))
+            {
+                var template = isGroup
+                    ? (list as ListView)?.GroupHeaderTemplate ?? (list as GroupableItemsView)?.GroupHeaderTemplate
+                    : (list as ListView)?.ItemTemplate ?? (list as ItemsView)?.ItemTemplate;
+                var selected = !isGroup && Equals(item, (list as ListView)?.SelectedItem ?? (list as SelectableItemsView)?.SelectedItem);
+                var mark = isGroup ? "[group]" : selectable ? $"[{++number}{(selected ? ", selected" : "")}]" : "-";
+                yield return $"  {mark}{Row(template, item, list)}";
+            }
+            if (!Rows(list).Any() && list is ItemsView itemsView)
+            {
+                if (itemsView.EmptyView is View emptyView)
+                {
+                    foreach (var line in Texts(emptyView))
+                        yield return line;
+                }
+                else if (itemsView.EmptyView != null)
+                {
+                    yield return "  " + itemsView.EmptyView;
+                }
+            }
+        }
+
+        /// <summary>
+        /// One item made from its template, its texts on one line, the row's background first.
+        /// </summary>
+        static string Row(DataTemplate template, object item, Element list)
+        {
+            if (template is DataTemplateSelector selector)
+                template = selector.SelectTemplate(item, list);
+            var content = template?.CreateContent();
+            if (!(content is BindableObject bindable))
+                return " " + item;
+            bindable.BindingContext = item;
+            var view = content is ViewCell cell ? cell.View : (View)content;
+            return Background(view) + " " + string.Join(" | ", Texts(view, true).Select(t => t.Trim()));
+        }
+
+        static string Background(VisualElement element)
+        {
+            var color = element.BackgroundColor;
+            if (color == Color.Default)
+                return "";
+            var named = typeof(Color).GetFields(BindingFlags.Public | BindingFlags.Static)
+                .FirstOrDefault(f => f.FieldType == typeof(Color) && (Color)f.GetValue(null) == color);
+            return $" ({named?.Name ?? color.ToHex()})";
+        }
+
+        static bool IsSelectable(Element list) =>
+            list is ListView listView && listView.SelectionMode != ListViewSelectionMode.None
+            || list is SelectableItemsView items && items.SelectionMode != SelectionMode.None;
+
+        /// <summary>
+        /// The items a list shows in order, each group's header before its items.
+        /// </summary>
+        static IEnumerable<(object Item, bool IsGroup)> Rows(Element list)
+        {
+            var source = (list as ListView)?.ItemsSource ?? (list as ItemsView)?.ItemsSource;
+            var grouped = list is ListView listView ? listView.IsGroupingEnabled : (list as GroupableItemsView)?.IsGrouped == true;
+            foreach (var item in source?.Cast<object>() ?? Enumerable.Empty<object>())
+            {
+                if (!grouped)
+                {
+                    yield return (item, false);
+                    continue;
+                }
+                yield return (item, true);
+                foreach (var child in (IEnumerable)item)
+                    yield return (child, false);
+            }
+        }
+
+        /// <summary>
+        /// Selects item N (from 1) of the first selectable list below the element, as a tap on
+        /// that row does.
+        /// </summary>
+        public static void Select(Element screen, int number)
+        {
+            var list = Descendants(screen).First(IsSelectable);
+            var item = Rows(list).Where(r => !r.IsGroup).ElementAt(number - 1).Item;
+            if (list is ListView listView)
+                listView.SelectedItem = item;
+            else
+                ((SelectableItemsView)list).SelectedItem = item;
         }
 
         class PushRegistration : INotificationRegistrationService

@@ -1,37 +1,17 @@
-// Stand-in for Xamarin.Essentials' Preferences: string values kept in memory for the life of the
-// process, as a phone keeps them between screens.
-using System.Collections.Generic;
-
+// Stand-in for Xamarin.Essentials' Preferences: string values kept in a file in the program's own
+// folder, so that they outlast a run as a phone keeps them.
 namespace Xamarin.Essentials
 {
     public static class Preferences
     {
-        static readonly Dictionary<string, string> values = new Dictionary<string, string>();
+        static readonly DeviceFile values = new DeviceFile("preferences.txt");
 
-        public static string Get(string key, string defaultValue)
-        {
-            lock (values) return values.TryGetValue(key, out var value) ? value : defaultValue;
-        }
+        public static string Get(string key, string defaultValue) => values.Get(key) ?? defaultValue;
 
-        public static void Set(string key, string value)
-        {
-            lock (values)
-            {
-                if (value == null)
-                    values.Remove(key);
-                else
-                    values[key] = value;
-            }
-        }
+        public static void Set(string key, string value) => values.Set(key, value);
 
-        public static bool ContainsKey(string key)
-        {
-            lock (values) return values.ContainsKey(key);
-        }
+        public static bool ContainsKey(string key) => values.Get(key) != null;
 
-        public static void Remove(string key)
-        {
-            lock (values) values.Remove(key);
-        }
+        public static void Remove(string key) => values.Remove(key);
     }
 }

@@ -1,27 +1,21 @@
-// Stand-in for Xamarin.Essentials' SecureStorage: values kept in memory for the life of the process.
-using System.Collections.Generic;
+// Stand-in for Xamarin.Essentials' SecureStorage: values kept in a file in the program's own folder,
+// so that they outlast a run as on a phone.
 using System.Threading.Tasks;
 
 namespace Xamarin.Essentials
 {
     public static class SecureStorage
     {
-        static readonly Dictionary<string, string> values = new Dictionary<string, string>();
+        static readonly DeviceFile values = new DeviceFile("securestorage.txt");
 
-        public static Task<string> GetAsync(string key)
-        {
-            lock (values) return Task.FromResult(values.TryGetValue(key, out var value) ? value : null);
-        }
+        public static Task<string> GetAsync(string key) => Task.FromResult(values.Get(key));
 
         public static Task SetAsync(string key, string value)
         {
-            lock (values) values[key] = value;
+            values.Set(key, value);
             return Task.CompletedTask;
         }
 
-        public static bool Remove(string key)
-        {
-            lock (values) return values.Remove(key);
-        }
+        public static bool Remove(string key) => values.Remove(key);
     }
 }
