@@ -245,7 +245,8 @@ namespace BRINOLIA.Host
             }
             var selectable = IsSelectable(list);
             var number = 0;
-            foreach (var (item, isGroup) in Rows(list))
+            var rows = Rows(list).ToList();
+            foreach (var (item, isGroup) in rows)
             {
                 var template = isGroup
                     ? (list as ListView)?.GroupHeaderTemplate ?? (list as GroupableItemsView)?.GroupHeaderTemplate
@@ -254,7 +255,7 @@ namespace BRINOLIA.Host
                 var mark = isGroup ? "[group]" : selectable ? $"[{++number}{(selected ? ", selected" : "")}]" : "-";
                 yield return $"  {mark}{Row(template, item, list)}";
             }
-            if (!Rows(list).Any() && list is ItemsView itemsView)
+            if (rows.Count == 0 && list is ItemsView itemsView)
             {
                 if (itemsView.EmptyView is View emptyView)
                 {
