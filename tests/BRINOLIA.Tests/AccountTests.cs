@@ -97,8 +97,13 @@ namespace BRINOLIA.Tests
             var register = ButtonOf(form, "Registrar");
             Fill(form, "nuevo", "nuevo@example.com", "Nora", "Nava", "secreta");
             Assert.False(register.IsEnabled);
-            Fill(form, null, null, null, null, null, "secreta");
+            Fill(form, null, null, null, null, null, "secreto");
             Assert.True(register.IsEnabled);
+            Tap(form, "Registrar");
+            Assert.Equal("Las contraseñas no coinciden.", WaitMessage());
+            Assert.DoesNotContain(Server.Store.Users, u => u.UserName == "nuevo");
+            CloseMessage();
+            Fill(form, null, null, null, null, null, "secreta");
             All<RadioButton>(form).Single(r => (string)r.Content == "Femenino").IsChecked = true;
 
             Tap(form, "Registrar");

@@ -194,6 +194,12 @@ namespace BRINOLIA.ViewModels
 
         private async void UserRegister(object obj)
         {
+            if (Password1 != Password2)
+            {
+                await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(new Views.MessagePage("Las contraseñas no coinciden."));
+                return;
+            }
+
             Views.CustomLoaderPage loadingPage = new Views.CustomLoaderPage();
             await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(loadingPage);
 
