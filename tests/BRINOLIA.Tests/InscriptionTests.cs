@@ -1,7 +1,9 @@
+using BRINOLIA.DataHelpers;
 using BRINOLIA.Host;
 using BRINOLIA.Models;
 using BRINOLIA.ViewModels;
 using BRINOLIA.Views;
+using System.Globalization;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -81,6 +83,25 @@ namespace BRINOLIA.Tests
             Pay(page).SetResult(true);
             WaitPage<MenuPhase5Page>();
             Assert.Equal(Guid.Empty, Server.Store.Payments.Single().EquipId);
+        }
+
+        [Fact]
+        public async Task AnAmountWithCentsReachesTheServerUnderACommaCulture()
+        {
+            Start();
+            LogIn("jugador2", "clave2");
+            WaitPage<MenuPhase1Page>();
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("es-ES");
+            try
+            {
+                Assert.True((await new ProxyWebApi().CreatePaymentV2(950.5m, Stage5Primera, Jugador2, Guid.Empty)).Success);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            Assert.Equal(950.5m, Server.Store.Payments.Single().Amount);
         }
 
         [Fact]

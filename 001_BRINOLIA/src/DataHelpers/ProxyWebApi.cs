@@ -4,6 +4,7 @@ using BRINOLIA.Models.HttpRequest;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -266,7 +267,7 @@ namespace BRINOLIA.DataHelpers
             var result = new ResponseResultWithValue<CheckoutData>();
             try
             {
-                var url = urlBase + "Payment/CreatePayment?userId=" + userId + "&tournamentId=" + tournamentId + "&amount=" + amount + "&equipId=" + equipId;
+                var url = urlBase + "Payment/CreatePayment?userId=" + userId + "&tournamentId=" + tournamentId + "&amount=" + amount.ToString(CultureInfo.InvariantCulture) + "&equipId=" + equipId;
                 var token = Preferences.Get("Token", string.Empty);
                 client.DefaultRequestHeaders.Remove("Authorization");
                 client.DefaultRequestHeaders.Add("Authorization", "Bearer " + token);
@@ -287,7 +288,7 @@ namespace BRINOLIA.DataHelpers
             var result = new ResponseResultWithValue<CheckoutData>();
             try
             {
-                var url = urlBase + "Payment/CreatePaymentV2?userId=" + userId + "&tournamentId=" + tournamentId + "&amount=" + amount + "&equipId=" + equipId;
+                var url = urlBase + "Payment/CreatePaymentV2?userId=" + userId + "&tournamentId=" + tournamentId + "&amount=" + amount.ToString(CultureInfo.InvariantCulture) + "&equipId=" + equipId;
                 var token = Preferences.Get("Token", string.Empty);
                 client.DefaultRequestHeaders.Remove("Authorization");
                 client.DefaultRequestHeaders.Add("Authorization", "Bearer " + token);

@@ -4,6 +4,7 @@ using BRINOLIA.Views;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
@@ -402,9 +403,9 @@ namespace BRINOLIA.ViewModels
                 if(confirmation)
                 {
                     // The price text drops its " MXN" suffix before conversion. For example, "500
-                    // MXN" becomes "500", which becomes 500m. Convert.ToDecimal uses the current
-                    // culture, and any other leftover text throws FormatException.
-                    var response = await oProxy.CreatePaymentV2(Convert.ToDecimal(_price.Replace(" MXN", "")), _tournamentId, Guid.Parse(userId), Guid.Empty);
+                    // MXN" becomes "500", which becomes 500m. Convert.ToDecimal reads it in the
+                    // invariant culture, and any other leftover text throws FormatException.
+                    var response = await oProxy.CreatePaymentV2(Convert.ToDecimal(_price.Replace(" MXN", ""), CultureInfo.InvariantCulture), _tournamentId, Guid.Parse(userId), Guid.Empty);
 
                     if (response.Success) 
                     { 
@@ -449,7 +450,7 @@ namespace BRINOLIA.ViewModels
                 if(confirmation)
                 {
                     // EquipId of the chosen couple is sent as the partner id.
-                    var response = await oProxy.CreatePaymentV2(Convert.ToDecimal(_price.Replace(" MXN", "")), _tournamentId, Guid.Parse(userId), CoupleSelected.EquipId);
+                    var response = await oProxy.CreatePaymentV2(Convert.ToDecimal(_price.Replace(" MXN", ""), CultureInfo.InvariantCulture), _tournamentId, Guid.Parse(userId), CoupleSelected.EquipId);
 
                     if (response.Success) 
                     {
