@@ -115,7 +115,7 @@ namespace BRINOLIA.ViewModels
         public GetPaymentInfo GetPaymentInfo
         {
             get => _getPaymentInfo;
-            set { _getPaymentInfo = value; OnPropertyChanged(nameof(GetPaymentInfo)); }
+            set { _getPaymentInfo = value; OnPropertyChanged(nameof(GetPaymentInfo)); SelectProcessCommand.ChangeCanExecute(); }
         }
 
         /// <summary>
@@ -194,7 +194,7 @@ namespace BRINOLIA.ViewModels
                 _price = price;
                 _page = page;
                 SelectCoupleCommand = new Command(SelectCouple);
-                SelectProcessCommand = new Command(ProcessPayment);
+                SelectProcessCommand = new Command(ProcessPayment, GoToPaymentAllowed);
                 // This also runs as fire-and-forget. Until it finishes, GetPaymentInfo and
                 // GetCoupleData are still null.
                 LoadTournamentInfo(circuitId, genreId, categoryId);
