@@ -170,10 +170,10 @@ namespace BRINOLIA.ViewModels
 
 
             var svc = new ProxyWebApi();
-            ResponseResultWithValue<List<Category>> myTask = await svc.GetCategories(genreId);
-            if (myTask.Success)
+            ResponseResultWithValue<List<Category>> result = await svc.GetCategories(genreId);
+            if (result.Success)
             {
-                myTask.Value.ForEach(p =>
+                result.Value.ForEach(p =>
                 {
                     CategoryList.Add(new Category()
                     {
@@ -187,7 +187,7 @@ namespace BRINOLIA.ViewModels
             {
                 // Only the first error is shown, and the loader is removed after this popup is
                 // pushed.
-                await PopupNavigation.Instance.PushAsync(new MessagePage(myTask.Errors.First()));
+                await PopupNavigation.Instance.PushAsync(new MessagePage(result.Errors.First()));
             }
             await PopupNavigation.Instance.RemovePageAsync(loadingPage);
         }
@@ -201,15 +201,15 @@ namespace BRINOLIA.ViewModels
 
 
             var svc = new ProxyWebApi();
-            ResponseResultWithValue<List<GlobalRanking>> myTask = await svc.GetGlobalRankingV2(_circuitId);
-            if (myTask.Success)
+            ResponseResultWithValue<List<GlobalRanking>> result = await svc.GetGlobalRankingV2(_circuitId);
+            if (result.Success)
             {
                 string userId = Preferences.Get("UserId", string.Empty);
                 int indx = 1;
                 int indxAnt = 1;
                 // The service returns every entry of the circuit, so this keeps only the chosen
                 // genre and category and sorts them by points, highest first.
-                var dataList = myTask.Value.Where(l => l.GenreId == genreId && l.Category == category).OrderByDescending(j => j.TotalPoints).ToList();
+                var dataList = result.Value.Where(l => l.GenreId == genreId && l.Category == category).OrderByDescending(j => j.TotalPoints).ToList();
                 int ant = 0;
                 dataList.ForEach(p =>
                 {
@@ -240,7 +240,7 @@ namespace BRINOLIA.ViewModels
             }
             else
             {
-                await PopupNavigation.Instance.PushAsync(new MessagePage(myTask.Errors.First()));
+                await PopupNavigation.Instance.PushAsync(new MessagePage(result.Errors.First()));
             }
             await PopupNavigation.Instance.RemovePageAsync(loadingPage);
         }

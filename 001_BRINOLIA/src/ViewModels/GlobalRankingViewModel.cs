@@ -113,10 +113,10 @@ namespace BRINOLIA.ViewModels
 
 
             var svc = new ProxyWebApi();
-            ResponseResultWithValue<List<Category>> myTask = await svc.GetCategories(genreId);
-            if (myTask.Success)
+            ResponseResultWithValue<List<Category>> result = await svc.GetCategories(genreId);
+            if (result.Success)
             {
-                myTask.Value.ForEach(p =>
+                result.Value.ForEach(p =>
                 {
                     CategoryList.Add(new Category()
                     {
@@ -128,7 +128,7 @@ namespace BRINOLIA.ViewModels
             }
             else
             {
-                await PopupNavigation.Instance.PushAsync(new MessagePage(myTask.Errors.First()));
+                await PopupNavigation.Instance.PushAsync(new MessagePage(result.Errors.First()));
             }
             await PopupNavigation.Instance.RemovePageAsync(loadingPage);
         }
@@ -144,13 +144,13 @@ namespace BRINOLIA.ViewModels
             await PopupNavigation.Instance.PushAsync(loadingPage);
 
             var svc = new ProxyWebApi();
-            ResponseResultWithValue<List<FullRanking>> myTask = await svc.GetFullGlobalRankingAsync(_genreId, _categoryId);
-            if (myTask.Success)
+            ResponseResultWithValue<List<FullRanking>> result = await svc.GetFullGlobalRankingAsync(_genreId, _categoryId);
+            if (result.Success)
             {
                 // Read but not used when building the rows below.
                 string userId = Preferences.Get("UserId", string.Empty);
                 
-                myTask.Value.ForEach(p =>
+                result.Value.ForEach(p =>
                 {
                     // The service's positions and point columns are copied as they come, with no
                     // sorting or tie handling here.
@@ -159,7 +159,7 @@ namespace BRINOLIA.ViewModels
             }
             else
             {
-                await PopupNavigation.Instance.PushAsync(new MessagePage(myTask.Errors.First()));
+                await PopupNavigation.Instance.PushAsync(new MessagePage(result.Errors.First()));
             }
             await PopupNavigation.Instance.RemovePageAsync(loadingPage);
         }

@@ -173,10 +173,10 @@ namespace BRINOLIA.ViewModels
 
 
             var svc = new ProxyWebApi();
-            ResponseResultWithValue<List<Category>> myTask = await svc.GetCategories(genreId);
-            if (myTask.Success)
+            ResponseResultWithValue<List<Category>> result = await svc.GetCategories(genreId);
+            if (result.Success)
             {
-                myTask.Value.ForEach(p =>
+                result.Value.ForEach(p =>
                 {
                     CategoryList.Add(new Category()
                     {
@@ -188,7 +188,7 @@ namespace BRINOLIA.ViewModels
             }
             else
             {
-                await PopupNavigation.Instance.PushAsync(new MessagePage(myTask.Errors.First()));
+                await PopupNavigation.Instance.PushAsync(new MessagePage(result.Errors.First()));
             }
             await PopupNavigation.Instance.RemovePageAsync(loadingPage);
         }
@@ -204,10 +204,10 @@ namespace BRINOLIA.ViewModels
             IsRefreshing = true;
 
             var svc = new ProxyWebApi();
-            ResponseResultWithValue<List<GroupsResponse>> myTask = await svc.GetGroupsV2(genreId, categoryId, _circuitId);
-            if (myTask.Success)
+            ResponseResultWithValue<List<GroupsResponse>> result = await svc.GetGroupsV2(genreId, categoryId, _circuitId);
+            if (result.Success)
             {
-                myTask.Value.ForEach(p =>
+                result.Value.ForEach(p =>
                 {
                     List<GetGroupEquipsResponse2> ggEqs = new List<GetGroupEquipsResponse2>();
                     // Match numbers start again at 1 in each group.
@@ -240,7 +240,7 @@ namespace BRINOLIA.ViewModels
                 // The spinner is cleared before the error popup, so the list can be pulled again
                 // after a failure.
                 IsRefreshing = false;
-                await PopupNavigation.Instance.PushAsync(new MessagePage(myTask.Errors.First()));
+                await PopupNavigation.Instance.PushAsync(new MessagePage(result.Errors.First()));
             }
         }
     }
