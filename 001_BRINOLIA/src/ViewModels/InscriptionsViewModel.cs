@@ -287,19 +287,19 @@ namespace BRINOLIA.ViewModels
                     var resultCouples = await oCouples.GetCouplesAvailable(_tournamentId);
                     if (resultCouples.Success)
                     {
-                        var tmp = new ObservableCollection<GetCoupleData>();
+                        var couples = new ObservableCollection<GetCoupleData>();
                         // The items are copied into a new collection and assigned once, so the
                         // bound view gets a single property change instead of one per item.
                         resultCouples.Value.ForEach(p =>
                         {
-                            tmp.Add(new GetCoupleData()
+                            couples.Add(new GetCoupleData()
                             {
                                 EquipId = p.EquipId,
                                 FullName = p.FullName,
                                 UserName = p.UserName,
                             });
                         });
-                        GetCoupleData = tmp;
+                        GetCoupleData = couples;
                     }
                     else
                     {

@@ -100,25 +100,22 @@ namespace BRINOLIA.ViewModels
                 var list = result.Value.Select(p => p.Genre).Distinct().ToList();
                 list.ForEach(p =>
                 {
-                    var tmp = result.Value.Where(m => m.Genre == p).ToList();
-                    List<PointsByCategoryDetail> tt1 = new List<PointsByCategoryDetail>();
+                    var genreRows = result.Value.Where(m => m.Genre == p).ToList();
+                    List<PointsByCategoryDetail> details = new List<PointsByCategoryDetail>();
 
-                    tmp.ForEach(n =>
+                    genreRows.ForEach(n =>
                     {
-                       PointsByCategoryDetail tt0 = new PointsByCategoryDetail
+                        details.Add(new PointsByCategoryDetail
                         {
                             Category = n.Category,
                             Points = n.Points,
                             GenreId = n.genereId,
                             CategoryId = n.CategoryId,
                             Genre = n.Genre
-                        };
-                        tt1.Add(tt0);
+                        });
                     });
 
-                    PointsByCategoryGroup tmp0 = new PointsByCategoryGroup(p, tt1);
-
-                    PointByCategoryList.Add(tmp0);
+                    PointByCategoryList.Add(new PointsByCategoryGroup(p, details));
                 });
             }
             else

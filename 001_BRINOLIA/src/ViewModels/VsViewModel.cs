@@ -216,10 +216,10 @@ namespace BRINOLIA.ViewModels
 
         public async void LoadDataDetail(Guid genreId, Guid categoryId)
         {
-            // Groups are built into tmp and assigned to GroupsList once, so the view gets a single
-            // change notification. On failure, GroupsList stays the empty collection set on the
-            // next line.
-            ObservableCollection<GroupsInfo> tmp = new ObservableCollection<GroupsInfo>();
+            // Groups are built into their own collection and assigned to GroupsList once, so the
+            // view gets a single change notification. On failure, GroupsList stays the empty
+            // collection set on the next line.
+            ObservableCollection<GroupsInfo> groups = new ObservableCollection<GroupsInfo>();
             GroupsList = new ObservableCollection<GroupsInfo>();
 
             Views.CustomLoaderPage loadingPage = new Views.CustomLoaderPage();
@@ -232,7 +232,7 @@ namespace BRINOLIA.ViewModels
             {
                 result.Value.ForEach((p) =>
                 {
-                    List<GetGroupEquipsResponse2> tmp2 = new List<GetGroupEquipsResponse2>();
+                    List<GetGroupEquipsResponse2> matches = new List<GetGroupEquipsResponse2>();
                     // Match numbers restart at 1 in every group. For example, a group with three
                     // matches shows "1", "2", "3".
                     int indx = 1;
@@ -241,7 +241,7 @@ namespace BRINOLIA.ViewModels
                             // Winner 0 means no result: both scores show "-" and both sides are
                             // black. Winner 1 or 2 colours that side green. Any other value keeps
                             // both sides black but still shows the scores.
-                            tmp2.Add(new GetGroupEquipsResponse2
+                            matches.Add(new GetGroupEquipsResponse2
                             {
                                 Match = indx.ToString(),
                                 EquipNumber1 = n.EquipNumber1,
@@ -257,9 +257,9 @@ namespace BRINOLIA.ViewModels
                             });
                             indx++;
                         });
-                    tmp.Add(new GroupsInfo(p.Name, tmp2));
+                    groups.Add(new GroupsInfo(p.Name, matches));
                 });
-                GroupsList = tmp;
+                GroupsList = groups;
             }
             else
             {
