@@ -21,7 +21,6 @@ namespace BRINOLIA.Views
         /// </summary>
         public string Data {
             set {
-                var DataQP = Uri.UnescapeDataString(value);
                 BindingContext = new LoginViewModel(true);
             }
         }
@@ -70,7 +69,7 @@ namespace BRINOLIA.Views
             await Navigation.PopToRootAsync();
         }
 
-        string DecodeHeader(string user, string password)
+        string EncodeHeader(string user, string password)
         {
             // Builds a Basic-style credential: "ana" and "pw" give the Base64 of "ana:pw".
             var token = Convert.ToBase64String(Encoding.UTF8.GetBytes($"{user}:{password}"));

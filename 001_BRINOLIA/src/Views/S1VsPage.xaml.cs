@@ -19,7 +19,7 @@ namespace BRINOLIA.Views
                 // The query value is percent-escaped, so it is unescaped before splitting; at
                 // least seven comma-separated fields are needed, the first a Guid, or indexing or
                 // Guid.Parse throws.
-                string[] Tmp = Uri.UnescapeDataString(value).Split(',');
+                string[] data = Uri.UnescapeDataString(value).Split(',');
                 // Fields 4 and 5 are passed swapped; this order is what the view model expects.
                 this.BindingContext = new VsViewModel(
                 0,
@@ -27,13 +27,13 @@ namespace BRINOLIA.Views
                 Guid.Empty,
                 string.Empty,
                 string.Empty,
-                Guid.Parse(Tmp[0]),
-                Tmp[1],
-                Tmp[2],
-                Tmp[3],
-                Tmp[5],
-                Tmp[4],
-                Tmp[6]
+                Guid.Parse(data[0]),
+                data[1],
+                data[2],
+                data[3],
+                data[5],
+                data[4],
+                data[6]
                 );
 
 

@@ -15,9 +15,9 @@ namespace BRINOLIA.Views
             set {
                 // Expects "guid,subtitle" after unescaping; a missing comma or a bad first part
                 // makes Guid.Parse or the index throw.
-                string[] _arrayValor = Uri.UnescapeDataString(value).Split(',');
+                string[] values = Uri.UnescapeDataString(value).Split(',');
                 // Each navigation replaces the binding context with a new view model.
-                this.BindingContext = new GlobalRankingViewModel(1, Guid.Parse(_arrayValor[0]), string.Empty, _arrayValor[1], Guid.Empty);
+                this.BindingContext = new GlobalRankingViewModel(1, Guid.Parse(values[0]), string.Empty, values[1], Guid.Empty);
             }
         }
 

@@ -16,9 +16,9 @@ namespace BRINOLIA.Views
                 // The value arrives URL-escaped from Shell navigation and holds at least eleven
                 // comma-separated fields; fewer fields throw, and a comma inside any field shifts
                 // the rest.
-                string[] Data = Uri.UnescapeDataString(value).Split(',');
+                string[] data = Uri.UnescapeDataString(value).Split(',');
                 // Field order differs from argument order: indices 4, 0 and 3 must parse as Guids.
-                BindingContext = new InscriptionsViewModel(3, Guid.Parse(Data[4]), Guid.Parse(Data[0]), Guid.Parse(Data[3]), Data[1], Data[2], Guid.Empty, Data[5], Data[6], Data[7], Data[8], Data[9], Data[10], this);
+                BindingContext = new InscriptionsViewModel(3, Guid.Parse(data[4]), Guid.Parse(data[0]), Guid.Parse(data[3]), data[1], data[2], Guid.Empty, data[5], data[6], data[7], data[8], data[9], data[10], this);
             }
         }
 
