@@ -14,24 +14,24 @@ namespace BRINOLIA
 
             // Pages pushed by name must be registered here, and the names must match the strings
             // used in GoToAsync.
-            Routing.RegisterRoute("ItemDetailPage",         typeof(ItemDetailPage));
-            Routing.RegisterRoute("NewItemPage",            typeof(NewItemPage       ));
-            Routing.RegisterRoute("S1VsPage",               typeof(S1VsPage          ));
-            Routing.RegisterRoute("S2VsPage",               typeof(S2VsPage          ));
-            Routing.RegisterRoute("S3VsPage",               typeof(S3VsPage          ));
-            Routing.RegisterRoute("S1GroupsPage",           typeof(S1GroupsPage      ));
-            Routing.RegisterRoute("S2GroupsPage",           typeof(S2GroupsPage      ));
-            Routing.RegisterRoute("S3GroupsPage",           typeof(S3GroupsPage      ));
-            Routing.RegisterRoute("S1GeneralRankingPage",   typeof(S1GeneralRankingPage ));
-            Routing.RegisterRoute("S2GeneralRankingPage",   typeof(S2GeneralRankingPage ));
-            Routing.RegisterRoute("S3GeneralRankingPage",   typeof(S3GeneralRankingPage ));
-            Routing.RegisterRoute("S1InscriptionsPage",     typeof(S1InscriptionsPage   ));
-            Routing.RegisterRoute("S2InscriptionsPage",     typeof(S2InscriptionsPage   ));
-            Routing.RegisterRoute("S3InscriptionsPage",     typeof(S3InscriptionsPage   ));
-            Routing.RegisterRoute("S1GlobalRankingPage",    typeof(S1GlobalRankingPage  ));
-            Routing.RegisterRoute("S2GlobalRankingPage",    typeof(S2GlobalRankingPage  ));
-            Routing.RegisterRoute("S3GlobalRankingPage",    typeof(S3GlobalRankingPage  ));
-            Routing.RegisterRoute("S2UserInfoPage",         typeof(S2UserInfoPage       ));
+            Routing.RegisterRoute("ItemDetailPage", typeof(ItemDetailPage));
+            Routing.RegisterRoute("NewItemPage", typeof(NewItemPage));
+            Routing.RegisterRoute("S1VsPage", typeof(S1VsPage));
+            Routing.RegisterRoute("S2VsPage", typeof(S2VsPage));
+            Routing.RegisterRoute("S3VsPage", typeof(S3VsPage));
+            Routing.RegisterRoute("S1GroupsPage", typeof(S1GroupsPage));
+            Routing.RegisterRoute("S2GroupsPage", typeof(S2GroupsPage));
+            Routing.RegisterRoute("S3GroupsPage", typeof(S3GroupsPage));
+            Routing.RegisterRoute("S1GeneralRankingPage", typeof(S1GeneralRankingPage));
+            Routing.RegisterRoute("S2GeneralRankingPage", typeof(S2GeneralRankingPage));
+            Routing.RegisterRoute("S3GeneralRankingPage", typeof(S3GeneralRankingPage));
+            Routing.RegisterRoute("S1InscriptionsPage", typeof(S1InscriptionsPage));
+            Routing.RegisterRoute("S2InscriptionsPage", typeof(S2InscriptionsPage));
+            Routing.RegisterRoute("S3InscriptionsPage", typeof(S3InscriptionsPage));
+            Routing.RegisterRoute("S1GlobalRankingPage", typeof(S1GlobalRankingPage));
+            Routing.RegisterRoute("S2GlobalRankingPage", typeof(S2GlobalRankingPage));
+            Routing.RegisterRoute("S3GlobalRankingPage", typeof(S3GlobalRankingPage));
+            Routing.RegisterRoute("S2UserInfoPage", typeof(S2UserInfoPage));
 
             if(isFree)
             {
@@ -52,18 +52,18 @@ namespace BRINOLIA
             // The one-second wait gives the shell time to finish loading before Shell.Current is
             // used to navigate; without it navigation can run against a shell that is not ready.
             await System.Threading.Tasks.Task.Delay(1000);
-            var             guid        = new Guid("4CDA2C81-1D15-4260-A369-EFD252E5D678");
-            var             Image       = "Etapa5_1.png";
-            var             Subtitle1   = "5ta Etapa";
-            var             Subtitle2   = "Golden Point - Scorpion";
-            var             Subtitle3   = "M4000";
-            var             Subtitle4   = "950 MXN";
-            var             Subtitle5   = "04 - 08 Diciembre";
+            var idPhase = new Guid("4CDA2C81-1D15-4260-A369-EFD252E5D678");
+            var img = "Etapa5_1.png";
+            var phase = "5ta Etapa";
+            var sport = "Golden Point - Scorpion";
+            var categories = "M4000";
+            var price = "950 MXN";
+            var dates = "04 - 08 Diciembre";
 
             // The query value is one comma-joined string, so S1InscriptionsPage must split it in
-            // this exact order: id, price, dates, image, then the three subtitles. A comma inside
+            // this exact order: id, price, dates, img, phase, sport, categories. A comma inside
             // any field would shift every later field.
-            await Shell.Current.GoToAsync($"S1InscriptionsPage?data={guid},{Subtitle4},{Subtitle5},{Image},{Subtitle1},{Subtitle2},{Subtitle3}");
+            await Shell.Current.GoToAsync($"S1InscriptionsPage?data={idPhase},{price},{dates},{img},{phase},{sport},{categories}");
         }
         async void OnMenuItemClicked(object sender, EventArgs e)
         {
