@@ -54,9 +54,7 @@ namespace BRINOLIA.ViewModels
             LoginCommand = new Command(OnLoginClicked);
             LoginFreeCommand = new Command(OnLoginFreeClicked);
 
-            var userName = Preferences.Get("UserName", string.Empty);
-
-            UserName = userName;
+            UserName = Preferences.Get("UserName", string.Empty);
             Password = string.Empty;
             _isFree = isFree;
 

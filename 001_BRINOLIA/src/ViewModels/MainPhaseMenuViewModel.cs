@@ -117,7 +117,7 @@ namespace BRINOLIA.ViewModels
             // Fields are joined with commas and no escaping, so no value may contain a comma. The
             // order here is id, price, dates, img, phase, sport, categories. It differs from the
             // other three pages, which put img second and dates last.
-            await Shell.Current.GoToAsync($"S1InscriptionsPage?data=" + idPhase + "," + price + "," + dates + "," + img + "," + phase + "," + sport + "," + categories + "");
+            await Shell.Current.GoToAsync("S1InscriptionsPage?data=" + idPhase + "," + price + "," + dates + "," + img + "," + phase + "," + sport + "," + categories);
         }
 
 
@@ -193,7 +193,7 @@ namespace BRINOLIA.ViewModels
             }
             // Order: id, img, phase, sport, price, categories, dates; the receiving page must
             // split in this order.
-            await Shell.Current.GoToAsync($"S1GroupsPage?data=" + idPhase + "," + img + "," + phase + "," + sport + "," + price + "," + categories + "," + dates + "");
+            await Shell.Current.GoToAsync("S1GroupsPage?data=" + idPhase + "," + img + "," + phase + "," + sport + "," + price + "," + categories + "," + dates);
         }
 
         public async void GoToVs(object obj)
@@ -268,7 +268,7 @@ namespace BRINOLIA.ViewModels
             }
 
             // Same field order as the groups page.
-            await Shell.Current.GoToAsync($"S1VsPage?data=" + idPhase + "," + img + "," + phase + "," + sport + "," + price + "," + categories + "," + dates + "");
+            await Shell.Current.GoToAsync("S1VsPage?data=" + idPhase + "," + img + "," + phase + "," + sport + "," + price + "," + categories + "," + dates);
         }
 
         public async void GoToRanking(object obj)
@@ -343,7 +343,7 @@ namespace BRINOLIA.ViewModels
             }
 
             // Same field order as the groups page.
-            await Shell.Current.GoToAsync($"S1GeneralRankingPage?data=" + idPhase + "," + img + "," + phase + "," + sport + "," + price + "," + categories + "," + dates + "");
+            await Shell.Current.GoToAsync("S1GeneralRankingPage?data=" + idPhase + "," + img + "," + phase + "," + sport + "," + price + "," + categories + "," + dates);
         }
     }
 }

@@ -72,8 +72,7 @@ namespace BRINOLIA.Views
         string EncodeHeader(string user, string password)
         {
             // Builds a Basic-style credential: "ana" and "pw" give the Base64 of "ana:pw".
-            var token = Convert.ToBase64String(Encoding.UTF8.GetBytes($"{user}:{password}"));
-            return token;
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes($"{user}:{password}"));
         }
         void ShowAlert(string message)
             => MainThread.BeginInvokeOnMainThread(() => DisplayAlert("BRINOLIA by GP", message, "OK")
