@@ -206,25 +206,25 @@ namespace BRINOLIA.ViewModels
             {
                 string userId = Preferences.Get("UserId", string.Empty);
                 int indx = 1;
-                int indxAnt = 1;
+                int position = 1;
                 // The service returns every entry of the circuit, so this keeps only the chosen
                 // genre and category and sorts them by points, highest first.
                 var dataList = result.Value.Where(l => l.GenreId == genreId && l.Category == category).OrderByDescending(j => j.TotalPoints).ToList();
-                int ant = 0;
+                int lastPoints = 0;
                 dataList.ForEach(p =>
                 {
                     // Keeps the points of the current player so the next one can be compared with
                     // it.
-                    ant = p.TotalPoints;
+                    lastPoints = p.TotalPoints;
                     DetailList.Add(new GlobalRankingDetails()
                     { 
-                        Position = indxAnt,
+                        Position = position,
                         Name = p.Name, 
                         TotalPoints = p.TotalPoints, 
                         Category = p.Category,
                         GenreId = p.GenreId,
                         Color = string.IsNullOrWhiteSpace(userId) ? "Black" : p.UserId == new Guid(userId) ? "Green" : "Black",
-                        Image = indxAnt == 1 ? "medal" : "none"
+                        Image = position == 1 ? "medal" : "none"
                     });
                     // indx is now the 1-based number of the next player, so dataList[indx - 1] is
                     // that player.
@@ -232,9 +232,9 @@ namespace BRINOLIA.ViewModels
                     // Tied players share a position and the next different score takes only the
                     // next number: 10, 10, 8 gives positions 1, 1, 2. The count check stops the
                     // read past the last player.
-                    if (indx <= dataList.Count && dataList[indx - 1].TotalPoints != ant)
+                    if (indx <= dataList.Count && dataList[indx - 1].TotalPoints != lastPoints)
                     {
-                        indxAnt++;
+                        position++;
                     }
                 });
             }
