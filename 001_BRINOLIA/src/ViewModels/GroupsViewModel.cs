@@ -197,7 +197,7 @@ namespace BRINOLIA.ViewModels
         {
             // Rows are built into a separate list and assigned in one set, so the view updates
             // once instead of on every added group.
-            var list = new ObservableCollection<GroupsInfo>();
+            var groups = new ObservableCollection<GroupsInfo>();
             GroupsList = new ObservableCollection<GroupsInfo>();
             // This screen uses the refresh spinner instead of the loader popup, so a
             // pull-to-refresh is not covered by a second popup.
@@ -209,12 +209,12 @@ namespace BRINOLIA.ViewModels
             {
                 result.Value.ForEach(p =>
                 {
-                    List<GetGroupEquipsResponse2> ggEqs = new List<GetGroupEquipsResponse2>();
+                    List<GetGroupEquipsResponse2> matches = new List<GetGroupEquipsResponse2>();
                     // Match numbers start again at 1 in each group.
                     int indx = 1;
                     p.GroupData.ForEach(i =>
                     {
-                        ggEqs.Add(new GetGroupEquipsResponse2()
+                        matches.Add(new GetGroupEquipsResponse2()
                         {
                             Match = indx.ToString(),
                             EquipNumber1 = i.EquipNumber1,
@@ -230,9 +230,9 @@ namespace BRINOLIA.ViewModels
                         });
                         indx++;
                     });
-                    list.Add(new GroupsInfo(p.Name, ggEqs));
+                    groups.Add(new GroupsInfo(p.Name, matches));
                 });
-                GroupsList = list;
+                GroupsList = groups;
                 IsRefreshing = false;
             }
             else
